@@ -1,0 +1,25 @@
+// The start: the engine's part of one start of the game. It lays out each scene's objects and runs a frame.
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+GameObject startup = new GameObject();
+startup.AddComponent<LocalizationManager>();
+startup.AddComponent<StartupManager>();
+Time.RunFrame(0.02f);
+
+SceneManager.LoadScene("MenuLanguage");
+MenuLanguage menuLanguage = new GameObject().AddComponent<MenuLanguage>();
+if (SceneManager.GetActiveScene().name == "MenuLanguage")
+    menuLanguage.SetLanguage(args.Length > 0 ? args[0] : "loc_en");
+
+GameObject menuObject = new GameObject();
+menuObject.SetActive(false);
+Menu menu = menuObject.AddComponent<Menu>();
+menu.btnRate = new GameObject();
+menuObject.SetActive(true);
+Text label = new GameObject().AddComponent<Text>();
+label.gameObject.AddComponent<LocalizedText>().key = "play";
+Time.RunFrame(0.02f);
+
+System.Console.WriteLine("Menu: " + label.text + ", rate button " + (menu.btnRate.activeSelf ? "shown" : "hidden"));

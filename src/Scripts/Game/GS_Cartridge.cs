@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GS_Cartridge : MonoBehaviour
+{
+    public enum CartridgeType
+    {
+        Unassigned = 0,
+    };
+}
