@@ -1,4 +1,4 @@
-// The start: the engine's part of one start of the game. It lays out each scene's objects and runs a frame.
+// The start: the engine's part of one start of the game. It lays out the scenes and runs frames.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -22,4 +22,4 @@ Text label = new GameObject().AddComponent<Text>();
 label.gameObject.AddComponent<LocalizedText>().key = "play";
 Time.RunFrame(0.02f);
 
-System.Console.WriteLine("Menu: " + label.text + ", rate button " + (menu.btnRate.activeSelf ? "shown" : "hidden"));
+Debug.Log("Menu: " + label.text + ", rate button shown: " + menu.btnRate.activeSelf);

@@ -1,5 +1,4 @@
-// Stand-in for the ArabicSupport plug-in: ArabicFixer.Fix gives each Arabic letter its joined form
-// (Unicode's Arabic Presentation Forms-B) and reverses the text for a left-to-right renderer. No ligatures or diacritics.
+// Stand-in for the ArabicSupport plug-in: joins Arabic letters, then reverses the text for a left-to-right renderer.
 using System;
 using System.Linq;
 
@@ -7,7 +6,7 @@ namespace ArabicSupport;
 
 public static class ArabicFixer
 {
-    // In the order of their forms from U+FE80: hamza has one form, the letters that don't join the next one two, the others four.
+    // In the order of their forms in Arabic Presentation Forms-B, from U+FE80.
     const string letters = "ءآأؤإئابةتثجحخدذرزسشصضطظعغفقكلمنهوىي";
     const string joinNoNext = "آأؤإاةدذرزوى";
 

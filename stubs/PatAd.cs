@@ -1,4 +1,4 @@
-// Stand-in for the ad service: prints the ads it would show; the rewarded video is always ready and counts as watched.
+// Stand-in for the ad service: prints the ads it would show; the rewarded video is always ready and watched.
 using System;
 using UnityEngine;
 

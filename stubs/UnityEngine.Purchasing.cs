@@ -1,5 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing), the billing service: a store with a small listing of its own,
-// which answers every purchase unpaid unless a test sets it to take the payment.
+// Stand-in for Unity IAP, the billing service: its store answers unpaid unless a test sets it to take the payment.
 using System;
 
 namespace UnityEngine.Purchasing;
@@ -31,7 +30,7 @@ public class StoreController
 
     public Product WithID(string id) => Array.Find(listing, p => p.id == id);
 
-    // Null once paid, which gives the product its receipt.
+    // Null when paid: the product gets its receipt.
     public PurchaseFailureReason? InitiatePurchase(Product product)
     {
         product.hasReceipt |= takesPayment;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's scenes (UnityEngine.SceneManagement): LoadScene ends the open scene; the host lays out the next.
+// Stand-in for Unity's scenes: LoadScene ends the open scene; the host lays out the next.
 using System.Linq;
 
 namespace UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Stand-in for Unity UI (UnityEngine.UI): the components' fields that the game sets.
+// Stand-in for Unity UI: the fields the game sets.
 namespace UnityEngine.UI;
 
 public class Text : MonoBehaviour

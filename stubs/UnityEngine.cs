@@ -15,21 +15,19 @@ public class Object
         GameObject go = (GameObject)obj;
         GameObject.all.Remove(go);
         go.activeSelf = false;
-        go.transform.SetParent(null);
     }
 
     public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
     public static GameObject Instantiate(GameObject original)
     {
-        GameObject copy = new GameObject { activeSelf = false };
+        GameObject copy = new GameObject { activeSelf = original.activeSelf };
         foreach (MonoBehaviour behaviour in original.components.OfType<MonoBehaviour>())
         {
             MonoBehaviour clone = (MonoBehaviour)behaviour.MemberwiseClone();
             clone.awoken = clone.started = false;
             copy.Add(clone);
         }
-        copy.SetActive(original.activeSelf);
         return copy;
     }
 
@@ -57,14 +55,12 @@ public class GameObject : Object
     {
         component.gameObject = this;
         components.Add(component);
-        if (activeSelf)
-            (component as MonoBehaviour)?.Wake();
+        SetActive(activeSelf);
         return component;
     }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    // Awake runs when a component is added to an active object, or when its object is first set active.
     public void SetActive(bool value)
     {
         activeSelf = value;
@@ -73,7 +69,6 @@ public class GameObject : Object
                 behaviour.Wake();
     }
 
-    // How the host hands on input, such as OnMouseDown and OnMouseUp.
     public void SendMessage(string methodName)
     {
         foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
@@ -103,13 +98,7 @@ public class MonoBehaviour : Component
         }
     }
 
-    public Coroutine StartCoroutine(IEnumerator routine)
-    {
-        Coroutine coroutine = new Coroutine { owner = this, routine = routine };
-        Coroutine.running.Add(coroutine);
-        coroutine.Step();
-        return coroutine;
-    }
+    public Coroutine StartCoroutine(IEnumerator routine) => new Coroutine(routine);
 
     public void StopCoroutine(Coroutine routine) => Coroutine.running.Remove(routine);
 }
@@ -117,9 +106,15 @@ public class MonoBehaviour : Component
 public class Coroutine
 {
     internal static List<Coroutine> running = new List<Coroutine>();
-    internal MonoBehaviour owner;
-    internal IEnumerator routine;
+    IEnumerator routine;
     internal float wait;
+
+    internal Coroutine(IEnumerator routine)
+    {
+        this.routine = routine;
+        running.Add(this);
+        Step();
+    }
 
     internal void Step()
     {
@@ -134,21 +129,14 @@ public record WaitForSeconds(float seconds);
 
 public class Transform : Component
 {
-    internal List<Transform> children = new List<Transform>();
     Transform parent;
     public Vector3 position;
     public Vector3 forward;
     public Vector3 localScale = Vector3.one;
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
+    public int childCount => GameObject.all.Count(g => g.transform.parent == this);
+    public Transform GetChild(int index) => GameObject.all.Select(g => g.transform).Where(t => t.parent == this).ElementAt(index);
+    public void SetParent(Transform p) => parent = p;
     public void LookAt(Transform target) => forward = (target.position - position).normalized;
-
-    public void SetParent(Transform p)
-    {
-        parent?.children.Remove(this);
-        parent = p;
-        p?.children.Add(this);
-    }
 }
 
 public record struct Vector3(float x, float y, float z)
@@ -169,7 +157,7 @@ public record struct Vector3(float x, float y, float z)
 public static class Mathf
 {
     public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
-    public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+    public static float MoveTowards(float current, float target, float maxDelta) => current + Math.Clamp(target - current, -maxDelta, maxDelta);
 }
 
 public static class Time
@@ -177,7 +165,7 @@ public static class Time
     public static float deltaTime;
     public static float timeScale = 1f;
 
-    // The host's call: a frame of the given length. Start before a behaviour's first Update, then Update, then the coroutines.
+    // The host's frame: Start before the first Update, then Update, then the coroutines.
     public static void RunFrame(float length)
     {
         deltaTime = length * timeScale;
@@ -194,33 +182,20 @@ public static class Time
             behaviour.Call("Update");
         }
         foreach (Coroutine coroutine in Coroutine.running.ToList())
-        {
-            if (!coroutine.owner.gameObject.activeSelf)
-                Coroutine.running.Remove(coroutine);
-            else if ((coroutine.wait -= deltaTime) <= 0f)
+            if ((coroutine.wait -= deltaTime) <= 0f)
                 coroutine.Step();
-        }
     }
 }
 
-// Kept in a file in the working folder, so that it lasts from one start of the game to the next.
+// Kept in the working folder, from one start of the game to the next.
 public static class PlayerPrefs
 {
-    const string file = "PlayerPrefs.txt";
+    static string KeyFile(string key) => Path.Combine(Directory.CreateDirectory("PlayerPrefs").FullName, key);
 
-    static Dictionary<string, string> Load() => File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
-
-    static void Change(Action<Dictionary<string, string>> change)
-    {
-        Dictionary<string, string> prefs = Load();
-        change(prefs);
-        File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + p.Value));
-    }
-
-    public static bool HasKey(string key) => Load().ContainsKey(key);
-    public static string GetString(string key, string defaultValue = "") => Load().GetValueOrDefault(key, defaultValue);
-    public static void SetString(string key, string value) => Change(prefs => prefs[key] = value);
-    public static void DeleteKey(string key) => Change(prefs => prefs.Remove(key));
+    public static bool HasKey(string key) => File.Exists(KeyFile(key));
+    public static string GetString(string key, string defaultValue = "") => HasKey(key) ? File.ReadAllText(KeyFile(key)) : defaultValue;
+    public static void SetString(string key, string value) => File.WriteAllText(KeyFile(key), value);
+    public static void DeleteKey(string key) => File.Delete(KeyFile(key));
     public static int GetInt(string key) => int.Parse(GetString(key, "0"));
     public static void SetInt(string key, int value) => SetString(key, value.ToString());
 }
@@ -252,7 +227,7 @@ public enum RuntimePlatform
 
 public static class Application
 {
-    public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+    public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
     public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     public static void Quit() => Debug.Log("Quit");
 }

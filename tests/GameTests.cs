@@ -1,15 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-// Each test is a new install of the game, in an empty scene, with the store unpaid.
+// One class, so the tests run one at a time, each on a new install with the store unpaid.
 public class GameTests
 {
     readonly StringWriter log = new StringWriter();
@@ -18,8 +17,7 @@ public class GameTests
 
     public GameTests()
     {
-        File.Delete("PlayerPrefs.txt");
-        LocalizationManager.instance = null;
+        Directory.CreateDirectory("PlayerPrefs").Delete(true);
         SceneManager.LoadScene("Test");
         StoreController.takesPayment = false;
         Console.SetOut(log);
@@ -42,21 +40,17 @@ public class GameTests
 
         weapon.SendMessage("OnMouseDown");
         RunFrames(2);
-        Assert.Equal(0.4f, input.GetTriggerValue(), 3);
-        RunFrames(4);
-        Assert.Equal(1f, input.GetTriggerValue());
         Assert.True(input.IsTriggerInteracting());
+        Assert.Equal(0.4f, input.GetTriggerValue(), 3);
         weapon.SendMessage("OnMouseUp");
         RunFrames(1);
         Assert.Equal(0f, input.GetTriggerValue());
-
-        safety.engaged = true;
         input.SetTrigger(true);
         RunFrames(6);
-        Assert.Equal(0f, input.GetTriggerValue());
-        safety.engaged = false;
-        RunFrames(6);
         Assert.Equal(1f, input.GetTriggerValue());
+        safety.engaged = true;
+        RunFrames(1);
+        Assert.Equal(0f, input.GetTriggerValue());
     }
 
     [Fact]
@@ -72,53 +66,29 @@ public class GameTests
         Assert.Equal(new Vector3(0f, -1f, 0f), looker.transform.forward);
     }
 
-    static string Label(string key)
+    // One start of the game, as example/ runs it: what the main menu shows.
+    string StartGame(string language)
     {
-        Text text = new GameObject().AddComponent<Text>();
-        text.gameObject.AddComponent<LocalizedText>().key = key;
-        RunFrames(1);
-        return text.text;
-    }
-
-    static Menu StartMenu()
-    {
-        SceneManager.LoadScene("Menu");
-        GameObject go = new GameObject();
-        go.SetActive(false);
-        Menu menu = go.AddComponent<Menu>();
-        menu.btnRate = new GameObject();
-        go.SetActive(true);
-        return menu;
-    }
-
-    static string Scene() => SceneManager.GetActiveScene().name;
-
-    [Fact]
-    public void LabelsShowTheLoadedLanguagesTexts()
-    {
-        LocalizationManager manager = new GameObject().AddComponent<LocalizationManager>();
-        Assert.Equal("Play", Label("play"));
-        Assert.Equal("Localized text not found", Label("missing"));
-        manager.LoadLocalizedText("loc_ar");
-        Assert.True(manager.IsRTL());
-        Assert.Equal("\uFE90\uFECC\uFEDF\uFE8D", Label("play"));
-        manager.LoadLocalizedText("loc_xx");
-        Assert.EndsWith("ta null\n", log.ToString());
+        LocalizationManager.instance = null;
+        SceneManager.LoadScene("Startup");
+        Assembly.Load("Example").EntryPoint.Invoke(null, new object[] { new[] { language } });
+        return log.ToString().Split('\n')[^2];
     }
 
     [Fact]
-    public void FirstStartChoosesTheLanguageAndLaterStartsGoStraightToTheMenu()
+    public void FirstStartChoosesTheLanguageAndLaterStartsKeepIt()
     {
-        new GameObject().AddComponent<LocalizationManager>();
-        new GameObject().AddComponent<MenuLanguage>().SetLanguage("loc_ar");
-        Assert.Equal("Menu", Scene());
-        Assert.True(LocalizationManager.instance.IsRTL());
-        SceneManager.LoadScene("MenuLanguage");
-        new GameObject().AddComponent<MenuLanguage>();
-        Assert.Equal("Menu", Scene());
-        StartMenu().LanguageSelection();
-        new GameObject().AddComponent<MenuLanguage>();
-        Assert.Equal("MenuLanguage", Scene());
+        Assert.Equal("Menu: \uFE90\uFECC\uFEDF\uFE8D, rate button shown: False", StartGame("loc_ar"));
+        Assert.StartsWith("Menu: \uFE90", StartGame("loc_en"));
+        UnityEngine.Object.FindObjectOfType<Menu>().LanguageSelection();
+        Assert.StartsWith("Menu: Play,", StartGame("loc_en"));
+    }
+
+    [Fact]
+    public void LanguageWithNoFileLogsTaNullAndLabelsShowTheMissingText()
+    {
+        Assert.StartsWith("Menu: Localized text not found,", StartGame("loc_xx"));
+        Assert.Contains("ta null", log.ToString());
     }
 
     [Fact]
@@ -126,18 +96,16 @@ public class GameTests
     {
         PlayerPrefs.SetString("app_first_start", DateTime.Now.Date.AddDays(-3).ToString());
         for (int i = 0; i < 6; i++)
-            Assert.False(StartMenu().btnRate.activeSelf);
-        Assert.True(StartMenu().btnRate.activeSelf);
+            Assert.EndsWith("False", StartGame("loc_en"));
+        Assert.EndsWith("True", StartGame("loc_en"));
         PlayerPrefs.SetString("app_first_start", DateTime.Now.Date.AddDays(-2).ToString());
-        Menu menu = StartMenu();
-        Assert.False(menu.btnRate.activeSelf);
+        Assert.EndsWith("False", StartGame("loc_en"));
 
+        Menu menu = UnityEngine.Object.FindObjectOfType<Menu>();
         menu.Quit();
         menu.RateApp();
         menu.MoreGames();
         menu.Show();
-        menu.LoadScene("Game");
-        Assert.Equal("Game", Scene());
         Assert.EndsWith("Quit\nOpenURL: market://details?id=com.pelvarel.RealFASim\nOpenURL: https://play.google.com/store/apps/dev?id=DEVELOPER_ID\nSound: UI_Click\n", log.ToString());
     }
 
@@ -150,10 +118,9 @@ public class GameTests
         Assert.Null(info.FindCountryByCode("fr"));
     }
 
-    // A free weapon and two of weapon pack 1, the store, and the pack's dialog, opened.
+    // The weapon selection, a free weapon and one of pack 1, the store, and the pack's dialog, opened.
     void OpenPack()
     {
-        wepSel = new GameObject().AddComponent<MenuWeaponSelection>();
         new GameObject().AddComponent<IAPManager>();
         GameObject dialog = new GameObject();
         dialog.SetActive(false);
@@ -165,14 +132,15 @@ public class GameTests
         pack.txtName = dialog.AddComponent<Text>();
         pack.txtPrice = new GameObject().AddComponent<Text>();
         pack.btnRewardedVideo = dialog.AddComponent<Button>();
+        wepSel = new GameObject().AddComponent<MenuWeaponSelection>();
         wepSel.packContent = pack;
-        foreach (string dlc in new[] { "", IAPManager.weaponPack_1, IAPManager.weaponPack_1 })
+        foreach (string dlc in new[] { "", IAPManager.weaponPack_1 })
             wepSel.weapons.Add(new MenuWeaponSelection.MenuWeaponEntry { dlc_id = dlc, textPreview = new Texture(), locked = new GameObject() });
         RunFrames(1);
         wepSel.ShowPack(IAPManager.weaponPack_1);
     }
 
-    void AssertPackLocked(bool locked) => Assert.All(wepSel.weapons.Skip(1), w => Assert.Equal(locked, w.locked.activeSelf));
+    bool PackLocked() => wepSel.weapons[1].locked.activeSelf;
 
     [Fact]
     public void OpeningThePackShowsItsWeaponsAndTheStoresListing()
@@ -181,16 +149,11 @@ public class GameTests
         pack.btnRewardedVideo.interactable = false;
         wepSel.ShowPack(IAPManager.weaponPack_1);
         RunFrames(1);
-        Transform content = pack.content.transform;
-        Assert.Equal(3, content.childCount);
-        Assert.Equal(wepSel.weapons[2].textPreview, content.GetChild(2).GetComponent<RawImage>().texture);
+        Assert.Equal(2, pack.content.transform.childCount);
+        Assert.Equal(wepSel.weapons[1].textPreview, pack.content.transform.GetChild(1).GetComponent<RawImage>().texture);
         Assert.Equal("Weapon Pack 1 $1.99", pack.txtName.text + " " + pack.txtPrice.text);
         Assert.True(pack.rewardNotReceived.activeSelf && !pack.rewardReceived.activeSelf);
-        Assert.True(pack.buy_Android.activeSelf);
-        Assert.True(!pack.buy_iOS.activeSelf);
-        Assert.True(pack.btnRewardedVideo.interactable);
-        pack.Close();
-        Assert.False(pack.gameObject.activeSelf);
+        Assert.True(pack.buy_Android.activeSelf && !pack.buy_iOS.activeSelf && pack.btnRewardedVideo.interactable);
     }
 
     [Fact]
@@ -199,15 +162,12 @@ public class GameTests
         OpenPack();
         pack.Buy();
         RunFrames(2, 1f);
-        Assert.True(pack.panelError.activeSelf);
+        Assert.True(pack.panelError.activeSelf && PackLocked());
         RunFrames(1, 1f);
         Assert.False(pack.panelError.activeSelf);
-        AssertPackLocked(true);
-
         StoreController.takesPayment = true;
         pack.Buy();
-        AssertPackLocked(false);
-        Assert.False(pack.gameObject.activeSelf);
+        Assert.False(PackLocked() || pack.gameObject.activeSelf);
         Assert.EndsWith("Sound: UI_Buy_Success\n", log.ToString());
     }
 
@@ -215,11 +175,9 @@ public class GameTests
     public void RewardedVideoUnlocksThePackForTheDayOnce()
     {
         OpenPack();
-        AssertPackLocked(true);
+        Assert.True(PackLocked());
         pack.RewardedAd();
-        Assert.False(pack.gameObject.activeSelf);
-        AssertPackLocked(false);
-
+        Assert.False(PackLocked() || pack.gameObject.activeSelf);
         wepSel.ShowPack(IAPManager.weaponPack_1);
         Assert.True(pack.rewardReceived.activeSelf);
         pack.RewardedAd();

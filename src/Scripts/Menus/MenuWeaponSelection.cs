@@ -43,12 +43,10 @@ public class MenuWeaponSelection : MonoBehaviour
 
     public void ShowRewardedVideoAd()
     {
-        PatAd.Instance.ShowRewardedVideo(OnRewardedVideoWatched);
-    }
-
-    void OnRewardedVideoWatched()
-    {
-        PlayerPrefs.SetString("last_reward", System.DateTime.Now.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
-        UpdateInfo();
+        PatAd.Instance.ShowRewardedVideo(() =>
+        {
+            PlayerPrefs.SetString("last_reward", System.DateTime.Now.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
+            UpdateInfo();
+        });
     }
 }
