@@ -45,18 +45,14 @@ public class LocalizationManager : MonoBehaviour
         }
 
         localizedText = new Dictionary<string, string>();
-        string filePath = fileName;
 
-        TextAsset xml_text = Resources.Load<TextAsset>(filePath);
+        TextAsset xml_text = Resources.Load<TextAsset>(fileName);
 
         if (xml_text == null)
         {
             Debug.Log("ta null");
             return;
         }
-        // load the xml text.
-        string data = xml_text.text;
-
         // Create the Xml document.
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.XmlResolver = null;
