@@ -41,7 +41,6 @@ public class GameObject : Object
     internal bool kept;
     public bool activeSelf { get; internal set; } = true;
     public Transform transform { get; }
-    public GameObject gameObject => this;
 
     public GameObject()
     {

@@ -49,11 +49,11 @@ public class Menu : MonoBehaviour {
 
         if ((PlayerPrefs.GetInt("app_startup") >= 7) && (diff >= 3))
         {
-            btnRate.gameObject.SetActive(true);
+            btnRate.SetActive(true);
         }
         else
         {
-            btnRate.gameObject.SetActive(false);
+            btnRate.SetActive(false);
         }
     }
 

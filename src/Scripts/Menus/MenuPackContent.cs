@@ -48,7 +48,7 @@ public class MenuPackContent : MonoBehaviour {
             coShowError = null;
         }
 
-        panelError.gameObject.SetActive(false);
+        panelError.SetActive(false);
 
         this.strPack = strPack;
         this.wepSel = wepSel;
@@ -74,7 +74,7 @@ public class MenuPackContent : MonoBehaviour {
 
                 go.transform.SetParent(content.transform);
                 go.transform.localScale = Vector3.one;
-                go.gameObject.SetActive(true);
+                go.SetActive(true);
 
             }
         }
@@ -87,17 +87,17 @@ public class MenuPackContent : MonoBehaviour {
             txtPrice.text = product.metadata.localizedPriceString;
         }
 
-        prefabItem.gameObject.SetActive(false);
+        prefabItem.SetActive(false);
 
         if (CanReceiveReward())
         {
-            rewardReceived.gameObject.SetActive(false);
-            rewardNotReceived.gameObject.SetActive(true);
+            rewardReceived.SetActive(false);
+            rewardNotReceived.SetActive(true);
         }
         else
         {
-            rewardReceived.gameObject.SetActive(true);
-            rewardNotReceived.gameObject.SetActive(false);
+            rewardReceived.SetActive(true);
+            rewardNotReceived.SetActive(false);
         }
     }
 
@@ -183,10 +183,10 @@ public class MenuPackContent : MonoBehaviour {
 
     IEnumerator ShowError()
     {
-        panelError.gameObject.SetActive(true);
+        panelError.SetActive(true);
 
         yield return new WaitForSeconds(2.5f);
 
-        panelError.gameObject.SetActive(false);
+        panelError.SetActive(false);
     }
 }
