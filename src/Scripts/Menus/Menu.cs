@@ -44,8 +44,8 @@ public class Menu : MonoBehaviour {
             PlayerPrefs.SetString("app_first_start", System.DateTime.Now.Date.ToString());
         }
 
-        System.DateTime date1 = System.DateTime.Parse(PlayerPrefs.GetString("app_first_start"));
-        double diff = (System.DateTime.Now - date1).Days;
+        System.DateTime firstStart = System.DateTime.Parse(PlayerPrefs.GetString("app_first_start"));
+        double diff = (System.DateTime.Now - firstStart).Days;
 
         if ((PlayerPrefs.GetInt("app_startup") >= 7) && (diff >= 3))
         {
